@@ -110,7 +110,7 @@ namespace SEMI_G83 {
 
 			// The presence of "Symbol" is the only first-run test; if it exists, every other value
 			// is assumed to exist too.
-			if (Registry.GetValue(strKey, "Symbol", 0) == null) {
+			if (Registry.GetValue(strKey, "Symbol", null) == null) {
 				//First run, write default values
 				Registry.SetValue(strKey, "Symbol", 0, RegistryValueKind.DWord);
 				// "LabeWidth" is the stored value name; reads, writes and this default must all
@@ -884,6 +884,7 @@ namespace SEMI_G83 {
 			Controls.Add(button2);
 			Controls.Add(DataTextBox);
 			Controls.Add(button1);
+			Font = new Font("Segoe UI", 9F);
 			FormBorderStyle = FormBorderStyle.Fixed3D;
 			Icon = (Icon)resources.GetObject("$this.Icon");
 			Name = "Form1";
