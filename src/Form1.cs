@@ -220,29 +220,29 @@ namespace SEMI_G83 {
 			// Export text size is in export pixels: the default 3 units * 29 gives 87 px.
 			_hrfontsize = _hrTextHeight * fDPI;	//Refresh font size
 
-			string strDataToEncode = DataTextBox.Text;
+			string strDataToEncode = DataTextBox.Text.Replace("\r\n", "\n");
 			string strFileName = string.Empty;
 			
-			// Lines are split on "\r\n" only; an empty line (index 0) ends the splitting, and
-			// everything after it is passed as one code.
-			int index = strDataToEncode.IndexOf("\r\n");
-			if (index > 0) {
+			// Lines are split on "\n", which typed lines end in under Mono; an empty line (index 0)
+			// is passed on and dropped by the length check in DrawBarcodeDPI.
+			int index = strDataToEncode.IndexOf("\n");
+			if (index >= 0) {
 				strFileName = strDataToEncode.Substring(0, index);
-				strDataToEncode = strDataToEncode.Substring(index + 2);
+				strDataToEncode = strDataToEncode.Substring(index + 1);
 				DrawBarcodeDPI(strFileName);
 
-				while (index > 0) {
-					index = strDataToEncode.IndexOf("\r\n");
-					if (index > 0) {
+				while (index >= 0) {
+					index = strDataToEncode.IndexOf("\n");
+					if (index >= 0) {
 						strFileName = strDataToEncode.Substring(0, index);
-						strDataToEncode = strDataToEncode.Substring(index + 2);
+						strDataToEncode = strDataToEncode.Substring(index + 1);
 						DrawBarcodeDPI(strFileName);
 					}
 				}
 			}
 
-			// The text after the last line break is always drawn; an empty tail or an over-long
-			// remainder is dropped by the length check in DrawBarcodeDPI.
+			// The text after the last line break is always drawn; an empty tail is dropped by the
+			// length check in DrawBarcodeDPI.
 			DrawBarcodeDPI(strDataToEncode);
 		}
 
@@ -510,6 +510,10 @@ namespace SEMI_G83 {
 						data = data.Substring(0, data.Length - 5);
 					}
 
+					if (bShowStar) {
+						data = "*" + data + "*";
+					}
+
 					barcodewidthpixels = (int)((fLabelWidth - _quietzoneX - _quietzoneX) * fDPI);
 					_pixel = (fLabelWidth - _quietzoneX - _quietzoneX) * fDPI / nwbar;
 					break;
@@ -589,8 +593,7 @@ namespace SEMI_G83 {
 							format = SKEncodedImageFormat.Jpeg;
 							strFormat = ".jpg";
 							break;
-						case 2: //BMP
-							format = SKEncodedImageFormat.Bmp;
+						case 2: //BMP, written from the PNG below: SkiaSharp has no BMP encoder
 							strFormat = ".bmp";
 							break;
 						case 3: //SVG
@@ -615,6 +618,8 @@ namespace SEMI_G83 {
 								// The SVG is written as ASCII, so any non-ASCII character in the
 								// text becomes '?'.
 								output.Write(Encoding.ASCII.GetBytes(strTemp), 0, Encoding.ASCII.GetBytes(strTemp).Length);
+							} else if (nFormat == 2) {
+								new Bitmap(png.AsStream()).Save(output, System.Drawing.Imaging.ImageFormat.Bmp);
 							} else {
 								png.SaveTo(output);
 							}
@@ -653,8 +658,6 @@ namespace SEMI_G83 {
 						strTemp = strTemp.Substring(0, strTemp.Length - 5);
 					}
 
-					// The star delimiters are added only to the preview text, not to exported
-					// labels.
 					if (bShowStar) {
 						strTemp = "*" + strTemp + "*";
 					}
@@ -729,16 +732,13 @@ namespace SEMI_G83 {
 					
 					//Preview Format		
 					SKEncodedImageFormat format = SKEncodedImageFormat.Png;
-					// There is no SVG case, so format 3 keeps the PNG default for the preview.
+					// There is no SVG or BMP case, so formats 2 and 3 keep the PNG default for the preview.
 					switch (nFormat) {
 						case 0: //PNG
 							format = SKEncodedImageFormat.Png;
 							break;
 						case 1: //JPG
 							format = SKEncodedImageFormat.Jpeg;
-							break;
-						case 2: //BMP
-							format = SKEncodedImageFormat.Bmp;
 							break;
 					}
 
