@@ -1,6 +1,6 @@
-// Stand-in for the outside barcode library CRUFLBCSNet (Encoder.OneD.Linear), which no package
-// registry serves: only the members that Form1 calls, encoding from the published Code 39 and
-// Code 128 tables.
+// Working replacement for the outside barcode library CRUFLBCSNet (Encoder.OneD.Linear), which
+// no package registry serves: only the members that Form1 calls, encoding from the published
+// Code 39 and Code 128 tables.
 using System.Text;
 
 namespace CRUFLBCSNet.Encoder.OneD {

@@ -1,5 +1,5 @@
-// Stand-in for the outside barcode library CRUFLBCSNet (Common.common), which no package registry
-// serves: the one drawing member that Form1 calls.
+// Working replacement for the outside barcode library CRUFLBCSNet (Common.common), which no
+// package registry serves: the one drawing member that Form1 calls.
 using SkiaSharp;
 
 namespace CRUFLBCSNet.Common {
