@@ -6,6 +6,7 @@ using System.IO;
 using CRUFLBCSNet.Encoder.OneD;
 using CRUFLBCSNet.Common;
 using System.Text;
+using System.Security;
 using Microsoft.Win32;
 
 namespace SEMI_G83 {
@@ -302,6 +303,7 @@ namespace SEMI_G83 {
 			};
 
 			g.DrawRect(rect, paint);
+			paint.Dispose();
 			
 			using (paint = new SKPaint()) {
 				paint.TextSize = _hrfontsize;
@@ -384,12 +386,12 @@ namespace SEMI_G83 {
 				}
 
 				dmg.DrawText(strHR[0].ToString(), startXX, startYY, paint);
-				strSVG.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-size=\"{2}\">{3}</text>\r\n", startXX, startYY, _hrfontsize, strHR[0].ToString());
+				strSVG.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-size=\"{2}\">{3}</text>\r\n", startXX, startYY, _hrfontsize, SecurityElement.Escape(strHR[0].ToString()));
 				
 				for (int i = 1; i < strHR.Length; i++) {
 					startXX = startXX + delta;
 					dmg.DrawText(strHR[i].ToString(), startXX, startYY, paint);
-					strSVG.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-size=\"{2}\">{3}</text>\r\n", startXX, startYY, _hrfontsize, strHR[i].ToString());
+					strSVG.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-size=\"{2}\">{3}</text>\r\n", startXX, startYY, _hrfontsize, SecurityElement.Escape(strHR[i].ToString()));
 				}
 
 				//Draw Demo on barcode
@@ -449,12 +451,12 @@ namespace SEMI_G83 {
 				}
 
 				dmg.DrawText(strHR[0].ToString(), startXX, startYY, paint);
-				strSVG.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-size=\"{2}\">{3}</text>\r\n", startXX, startYY, _hrfontsize, strHR[0].ToString());
+				strSVG.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-size=\"{2}\">{3}</text>\r\n", startXX, startYY, _hrfontsize, SecurityElement.Escape(strHR[0].ToString()));
 
 				for (int i = 1; i < strHR.Length; i++) {
 					startXX = startXX + delta;
 					dmg.DrawText(strHR[i].ToString(), startXX, startYY, paint);
-					strSVG.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-size=\"{2}\">{3}</text>\r\n", startXX, startYY, _hrfontsize, strHR[i].ToString());
+					strSVG.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-size=\"{2}\">{3}</text>\r\n", startXX, startYY, _hrfontsize, SecurityElement.Escape(strHR[i].ToString()));
 				}
 
 				//Draw Demo on barcode
@@ -537,7 +539,7 @@ namespace SEMI_G83 {
 			try {
 				// Pixel size for the export file: the defaults give 1218 x 435 px.
 				SKImageInfo imageInfo = new SKImageInfo((int)(fLabelWidth * fDPI), (int)(fLabelHeight * fDPI));
-				strSVGContent.AppendFormat("<svg width=\"{0}\" height=\"{1}\"\r\n>", imageInfo.Rect.Width, imageInfo.Rect.Height);
+				strSVGContent.AppendFormat("<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"{0}\" height=\"{1}\"\r\n>", imageInfo.Rect.Width, imageInfo.Rect.Height);
 
 				using (SKSurface surface = SKSurface.Create(imageInfo)) {
 					SKCanvas canvas = surface.Canvas;
@@ -744,9 +746,11 @@ namespace SEMI_G83 {
 
 					using (var image = surface.Snapshot())
 					using (var data = image.Encode(format, 100)) {	
-						using (var memory = new MemoryStream(data.ToArray())) {
-							Bitmap bitmap = new Bitmap(memory, false);
-							pictureBox1.Image = bitmap;
+						using (var memory = new MemoryStream(data.ToArray()))
+						using (Bitmap bitmap = new Bitmap(memory, false)) {
+							Image previous = pictureBox1.Image;
+							pictureBox1.Image = new Bitmap(bitmap);	//A copy that does not need the stream
+							previous?.Dispose();
 						}
 					}
 				}

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using CRUFLBCSNet.Encoder.OneD;
 using Microsoft.Win32;
 using Xunit;
@@ -122,7 +123,7 @@ namespace SEMI_G83.Tests {
 				Form1.SetRegistryValue(0, 42, 15, 8, 1, 3, true, 3, folder);
 				Export(form, "ZR11N9BK6DTX024");
 				string svg = File.ReadAllText(Path.Combine(folder, "ZR11N9BK6DTX024.svg"));
-				Assert.StartsWith("<svg", svg);
+				Assert.Equal(XName.Get("svg", "http://www.w3.org/2000/svg"), XDocument.Parse(svg).Root.Name);
 				Assert.EndsWith("</svg>", svg);
 				Assert.Equal("*DEMO ZR11N9BK6D*", SvgText(Path.Combine(folder, "ZR11N9BK6DTX024.svg")));
 
