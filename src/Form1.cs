@@ -621,7 +621,9 @@ namespace SEMI_G83 {
 								// text becomes '?'.
 								output.Write(Encoding.ASCII.GetBytes(strTemp), 0, Encoding.ASCII.GetBytes(strTemp).Length);
 							} else if (nFormat == 2) {
-								new Bitmap(png.AsStream()).Save(output, System.Drawing.Imaging.ImageFormat.Bmp);
+								using (Bitmap bitmap = new Bitmap(png.AsStream())) {
+									bitmap.Save(output, System.Drawing.Imaging.ImageFormat.Bmp);
+								}
 							} else {
 								png.SaveTo(output);
 							}
