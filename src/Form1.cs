@@ -317,7 +317,7 @@ namespace SEMI_G83 {
 		}
 
 		//FL Symbol
-		private void DrawFixedLinear(SKCanvas dmg, ref StringBuilder strSVG, Point startPt, string strToEncode, string strHR, float nwRatio, bool _hr, float fBarcodeWidth, float _barwidth, float BarHeight, float fGapHeight, float _hrTextHeight, int Resolution, bool bDemo) {
+		private void DrawFixedLinear(SKCanvas canvas, ref StringBuilder strSVG, Point startPt, string strToEncode, string strHR, float nwRatio, bool _hr, float fBarcodeWidth, float _barwidth, float BarHeight, float fGapHeight, float _hrTextHeight, int Resolution, bool bDemo) {
 			
 			float startX = 0;
 
@@ -327,20 +327,20 @@ namespace SEMI_G83 {
 				if (i % 2 == 0) {
 					if (strToEncode[i] == 'N') {
 						if (_hr == true) {
-							common.DrawRectangle(dmg, startPt.X + startX, startPt.Y, _barwidth, BarHeight);//Barcode
+							common.DrawRectangle(canvas, startPt.X + startX, startPt.Y, _barwidth, BarHeight);//Barcode
 							strSVG.AppendFormat("<rect x=\"{0}\" y=\"{1}\" width=\"{2}\" height=\"{3}\" style=\"fill:black; stroke:black;\" />\r\n", startPt.X + startX, startPt.Y, _barwidth, BarHeight);
 						} else {
-							common.DrawRectangle(dmg, startPt.X + startX, startPt.Y, _barwidth, BarHeight);
+							common.DrawRectangle(canvas, startPt.X + startX, startPt.Y, _barwidth, BarHeight);
 							strSVG.AppendFormat("<rect x=\"{0}\" y=\"{1}\" width=\"{2}\" height=\"{3}\" style=\"fill:black; stroke:black;\" />\r\n", startPt.X + startX, startPt.Y, _barwidth, BarHeight);
 						}
 
 						startX += _barwidth;
 					} else if (strToEncode[i] == 'W') {
 						if (_hr == true) {
-							common.DrawRectangle(dmg, startPt.X + startX, startPt.Y, nwRatio * _barwidth, BarHeight);
+							common.DrawRectangle(canvas, startPt.X + startX, startPt.Y, nwRatio * _barwidth, BarHeight);
 							strSVG.AppendFormat("<rect x=\"{0}\" y=\"{1}\" width=\"{2}\" height=\"{3}\" style=\"fill:black; stroke:black;\" />\r\n", startPt.X + startX, startPt.Y, nwRatio * _barwidth, BarHeight);
 						} else {
-							common.DrawRectangle(dmg, startPt.Y + startX, startPt.Y, nwRatio * _barwidth, BarHeight);
+							common.DrawRectangle(canvas, startPt.Y + startX, startPt.Y, nwRatio * _barwidth, BarHeight);
 							strSVG.AppendFormat("<rect x=\"{0}\" y=\"{1}\" width=\"{2}\" height=\"{3}\" style=\"fill:black; stroke:black;\" />\r\n", startPt.Y + startX, startPt.Y, nwRatio * _barwidth, BarHeight);
 						}
 
@@ -385,25 +385,25 @@ namespace SEMI_G83 {
 					paint.TextSize += 1;
 				}
 
-				dmg.DrawText(strHR[0].ToString(), startXX, startYY, paint);
+				canvas.DrawText(strHR[0].ToString(), startXX, startYY, paint);
 				strSVG.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-size=\"{2}\">{3}</text>\r\n", startXX, startYY, _hrfontsize, SecurityElement.Escape(strHR[0].ToString()));
 				
 				for (int i = 1; i < strHR.Length; i++) {
 					startXX = startXX + delta;
-					dmg.DrawText(strHR[i].ToString(), startXX, startYY, paint);
+					canvas.DrawText(strHR[i].ToString(), startXX, startYY, paint);
 					strSVG.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-size=\"{2}\">{3}</text>\r\n", startXX, startYY, _hrfontsize, SecurityElement.Escape(strHR[i].ToString()));
 				}
 
 				//Draw Demo on barcode
 				if (bDemo == true) {
 					// Covers the area above the barcode (the top quiet zone) with the demo mark.
-					DrawDemo(dmg, 100, startPt.Y, Resolution);
+					DrawDemo(canvas, 100, startPt.Y, Resolution);
 				}
 			}	
 		}
 
 		//DL Symbol
-		private void DrawVariedLinear(SKCanvas dmg, ref StringBuilder strSVG, Point startPt, string strToEncode, string strHR, bool _hr, float fBarcodeWidth, float _barwidth, float BarHeight, float fGapHeight, float _hrTextHeight, int Resolution, bool bDemo) {
+		private void DrawVariedLinear(SKCanvas canvas, ref StringBuilder strSVG, Point startPt, string strToEncode, string strHR, bool _hr, float fBarcodeWidth, float _barwidth, float BarHeight, float fGapHeight, float _hrTextHeight, int Resolution, bool bDemo) {
 
 			float startX = 0;
 			int width = 0;
@@ -415,10 +415,10 @@ namespace SEMI_G83 {
 
 				if (i % 2 == 0) {
 					if (_hr == true) {
-						common.DrawRectangle(dmg, startPt.X + startX, startPt.Y, width * _barwidth, BarHeight);
+						common.DrawRectangle(canvas, startPt.X + startX, startPt.Y, width * _barwidth, BarHeight);
 						strSVG.AppendFormat("<rect x=\"{0}\" y=\"{1}\" width=\"{2}\" height=\"{3}\" style=\"fill:black; stroke:black;\" />\r\n", startPt.X + startX, startPt.Y, width * _barwidth, BarHeight);
 					} else {
-						common.DrawRectangle(dmg, startPt.Y + startX, startPt.Y, width * _barwidth, BarHeight);
+						common.DrawRectangle(canvas, startPt.Y + startX, startPt.Y, width * _barwidth, BarHeight);
 						strSVG.AppendFormat("<rect x=\"{0}\" y=\"{1}\" width=\"{2}\" height=\"{3}\" style=\"fill:black; stroke:black;\" />\r\n", startPt.Y + startX, startPt.Y, width * _barwidth, BarHeight);
 					}
 				}
@@ -450,18 +450,18 @@ namespace SEMI_G83 {
 					paint.TextSize += 1;
 				}
 
-				dmg.DrawText(strHR[0].ToString(), startXX, startYY, paint);
+				canvas.DrawText(strHR[0].ToString(), startXX, startYY, paint);
 				strSVG.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-size=\"{2}\">{3}</text>\r\n", startXX, startYY, _hrfontsize, SecurityElement.Escape(strHR[0].ToString()));
 
 				for (int i = 1; i < strHR.Length; i++) {
 					startXX = startXX + delta;
-					dmg.DrawText(strHR[i].ToString(), startXX, startYY, paint);
+					canvas.DrawText(strHR[i].ToString(), startXX, startYY, paint);
 					strSVG.AppendFormat("<text x=\"{0}\" y=\"{1}\" font-size=\"{2}\">{3}</text>\r\n", startXX, startYY, _hrfontsize, SecurityElement.Escape(strHR[i].ToString()));
 				}
 
 				//Draw Demo on barcode
 				if (bDemo == true) {
-					DrawDemo(dmg, 100, startPt.Y, Resolution);
+					DrawDemo(canvas, 100, startPt.Y, Resolution);
 				}
 			}
 		}
