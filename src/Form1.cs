@@ -222,22 +222,22 @@ namespace SEMI_G83 {
 			_hrfontsize = _hrTextHeight * fDPI;	//Refresh font size
 
 			string strDataToEncode = DataTextBox.Text.Replace("\r\n", "\n");
-			string strFileName = string.Empty;
+			string strLine = string.Empty;
 			
 			// Lines are split on "\n", which typed lines end in under Mono; an empty line (index 0)
 			// is passed on and dropped by the length check in DrawBarcodeDPI.
 			int index = strDataToEncode.IndexOf("\n");
 			if (index >= 0) {
-				strFileName = strDataToEncode.Substring(0, index);
+				strLine = strDataToEncode.Substring(0, index);
 				strDataToEncode = strDataToEncode.Substring(index + 1);
-				DrawBarcodeDPI(strFileName);
+				DrawBarcodeDPI(strLine);
 
 				while (index >= 0) {
 					index = strDataToEncode.IndexOf("\n");
 					if (index >= 0) {
-						strFileName = strDataToEncode.Substring(0, index);
+						strLine = strDataToEncode.Substring(0, index);
 						strDataToEncode = strDataToEncode.Substring(index + 1);
-						DrawBarcodeDPI(strFileName);
+						DrawBarcodeDPI(strLine);
 					}
 				}
 			}
