@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -35,13 +36,16 @@ namespace SEMI_G83.Tests {
 			return form;
 		}
 
-		//Answers each dialog that a modal call opens over Form1
+		//Answers once each dialog that a modal call opens over Form1; the timer keeps ticking, so a
+		//modal loop whose dialog was closed while it was being shown still wakes and returns
 		void OnDialog(Action<Form> answer) {
 			timer.Dispose();
 			timer = new Timer { Interval = 100 };
+			HashSet<Form> answered = new HashSet<Form>(Application.OpenForms.Cast<Form>());
 			timer.Tick += (s, e) => {
-				Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => !(f is Form1));
+				Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => !(f is Form1) && !answered.Contains(f));
 				if (dialog != null) {
+					answered.Add(dialog);
 					answer(dialog);
 				}
 			};
@@ -141,7 +145,6 @@ namespace SEMI_G83.Tests {
 				string refusal = null;
 				bool savedAfterRefusal = true;
 				OnDialog(dialog => {
-					timer.Stop();
 					((NumericUpDown)dialog.Controls["numericUpDown3"]).Value = 12;
 					Click(dialog, "button1");
 					refusal = dialog.Controls["label9"].Text;
